@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+using StarterAssets;
+
+public class StaminaController : MonoBehaviour
+{
+    public Slider staminaSlider;
+    public float maxStamina = 100;
+    public float currentStamina = 100;
+    public float regenRate = 20;
+    public float consumptionRate = 25;
+
+    private StarterAssetsInputs startAssetsInputs;
+    private FirstPersonController firstPersonController;
+
+    void Start()
+    {
+        currentStamina = maxStamina;
+        startAssetsInputs = GetComponent<StarterAssetsInputs>();
+        firstPersonController = GetComponent<FirstPersonController>();
+    }
+
+    void Update()
+    {
+        if (startAssetsInputs.sprint)
+        {
+            Sprint();
+        }
+        else
+        {
+            Regen();
+        }
+
+        currentStamina = currentStamina < 0 ? 0 : (currentStamina > 100 ? 100 : currentStamina);
+
+        staminaSlider.value = currentStamina;
+    }
+
+    void Sprint()
+    {
+        if (currentStamina <= 0)
+            return;
+        currentStamina = Mathf.MoveTowards(currentStamina, 0, Time.deltaTime * consumptionRate);
+    }
+
+    public void Jump()
+    {
+        if (currentStamina < consumptionRate)
+            return;
+        currentStamina -= consumptionRate; 
+    }
+
+    void Regen()
+    {
+        if (currentStamina >= 100)
+            return;
+        currentStamina = Mathf.MoveTowards(currentStamina, maxStamina, Time.deltaTime * regenRate);
+    }
+}
