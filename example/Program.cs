@@ -1,0 +1,65 @@
+// The start: loads the Base scene, runs its frames and prints who spawned where with which items.
+using System.Linq;
+using System.Reflection;
+using Photon.Pun;
+using StarterAssets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+PhotonNetwork.LocalPlayer.NickName = "Alex";
+PlayerManager manager = BaseScene.Load(out _, out _);
+for (int frame = 0; frame < 120; frame++)
+{
+    Engine.Step(1 / 60f);
+}
+
+foreach (ItemController player in Object.FindObjectsByType<ItemController>(FindObjectsSortMode.None))
+{
+    System.Console.WriteLine($"{manager.nickName} spawned at {player.transform.position} with {string.Join(", ", player.items.Select(i => i.name))}");
+}
+
+// The Base scene (build index 6), built as its scene file would be; the tests load it too.
+public static class BaseScene
+{
+    public static PlayerManager Load(out GameObject takenBed, out GameEvent showReceipt, int buildIndex = 6)
+    {
+        SceneManager.LoadScene(buildIndex);
+        Add<SpawnPoint>("Helicopter Spawn Point").locationType = SpawnPoints.Helicopter;
+        var bed = Add<BedController>("Bed");
+        bed.takenBed = takenBed = new GameObject("Taken Bed");
+        takenBed.SetActive(false);
+        var barracks = Add<SpawnPoint>("Barracks Spawn Point", bed);
+        (barracks.locationType, barracks.transform.position) = (SpawnPoints.Barracks, new(0, 0, -5));
+        Add<EyeBlink>("Eye Blink").closedEyes.gameObject.SetActive(false);
+        Add<ScreenFlash>("Damage Flash").image.gameObject.SetActive(false);
+
+        GameObject player = Add<HealthController>("Player").gameObject;
+        player.SetActive(false);
+        player.AddComponent<PhotonView>();
+        player.AddComponent<PlayerController>();
+        player.AddComponent<ItemController>();
+        player.AddComponent<FirstPersonController>();
+        Add<Item>("Medkit", player.transform);
+
+        var manager = Add<PlayerManager>("PlayerManager");
+        manager.gameObject.AddComponent<PhotonView>();
+        manager.playerJoined = new GameEvent();
+        manager.defaultItems = [Add<Item>("Rifle", player.transform)];
+        Set(manager, "playerPrefab", player);
+        Set(manager, "showReceipt", showReceipt = new GameEvent());
+        return manager;
+    }
+
+    // With a child for each UI field.
+    public static T Add<T>(string name = "GameObject", Component parent = null) where T : MonoBehaviour, new()
+    {
+        var added = new GameObject(name).AddComponent<T>();
+        added.transform.parent = parent?.transform;
+        foreach (FieldInfo field in typeof(T).GetFields(Engine.Members).Where(f => f.FieldType.Namespace is "UnityEngine.UI" or "TMPro"))
+            field.SetValue(added, typeof(BaseScene).GetMethod("Add").MakeGenericMethod(field.FieldType).Invoke(null, [field.Name, added]));
+        return added;
+    }
+
+    // Sets a serialized field, as the scene loader does.
+    public static void Set(object target, string field, object value) => target.GetType().GetField(field, Engine.Members).SetValue(target, value);
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BedController : MonoBehaviour
+{
+    public GameObject takenBed;
+
+    public void Toggle(bool isTaken)
+    {
+        takenBed.SetActive(isTaken);
+    }
+}

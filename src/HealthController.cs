@@ -1,0 +1,34 @@
+using Photon.Pun;
+using UnityEngine;
+
+public class HealthController : MonoBehaviour
+{
+    public PlayerManager playerManager;
+    public float currentHealth = 100;
+    public bool isDead = false;
+
+    private void Awake()
+    {
+        if (PhotonNetwork.InRoom)
+        {
+            int viewID = (int)GetComponent<PhotonView>().InstantiationData[0];
+            playerManager = PhotonView.Find(viewID).GetComponent<PlayerManager>();
+        }
+    }
+
+    public void TakeDamage(float damage)
+    {
+        currentHealth -= damage;
+        if (!playerManager.isBot)
+        {
+            FindFirstObjectByType<ScreenFlash>().TakeDamage();
+        }
+
+        if (currentHealth <= 0)
+        {
+            isDead = true;
+            GameManager.isDead = true;
+            playerManager.Die();
+        }
+    }
+}

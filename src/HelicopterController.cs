@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class HelicopterController : MonoBehaviour
+{
+    public void TakeOff()
+    {
+        GameManager.isReturningFromMission = true;
+        SceneManager.LoadScene(6); // Base
+    }
+}

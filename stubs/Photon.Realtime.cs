@@ -1,0 +1,18 @@
+// Stand-in for Photon Realtime, under Photon PUN.
+using System;
+using System.Collections;
+
+namespace Photon.Realtime;
+
+public class Player
+{
+    public string NickName = "", UserId = Guid.NewGuid().ToString();
+}
+
+public class RoomInfo
+{
+    public string Name;
+    public int PlayerCount;
+    public bool RemovedFromList;
+    public Hashtable CustomProperties = new();
+}
