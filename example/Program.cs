@@ -1,4 +1,4 @@
-// The start: loads the Base scene, runs its frames and prints who spawned where with which items.
+// The start: runs the Base scene and prints who spawned where with which items.
 using System.Linq;
 using System.Reflection;
 using Photon.Pun;
@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 PhotonNetwork.LocalPlayer.NickName = "Alex";
-PlayerManager manager = BaseScene.Load(out _, out _);
+PlayerManager manager = BaseScene.Load(out _);
 for (int frame = 0; frame < 120; frame++)
 {
     Engine.Step(1 / 60f);
@@ -18,16 +18,15 @@ foreach (ItemController player in Object.FindObjectsByType<ItemController>(FindO
     System.Console.WriteLine($"{manager.nickName} spawned at {player.transform.position} with {string.Join(", ", player.items.Select(i => i.name))}");
 }
 
-// The Base scene (build index 6), built as its scene file would be; the tests load it too.
+// The Base scene (build index 6) as its scene file builds it; the tests load it too.
 public static class BaseScene
 {
-    public static PlayerManager Load(out GameObject takenBed, out GameEvent showReceipt, int buildIndex = 6)
+    public static PlayerManager Load(out GameEvent showReceipt, int buildIndex = 6)
     {
         SceneManager.LoadScene(buildIndex);
         Add<SpawnPoint>("Helicopter Spawn Point").locationType = SpawnPoints.Helicopter;
         var bed = Add<BedController>("Bed");
-        bed.takenBed = takenBed = new GameObject("Taken Bed");
-        takenBed.SetActive(false);
+        (bed.takenBed = new GameObject("Taken Bed")).SetActive(false);
         var barracks = Add<SpawnPoint>("Barracks Spawn Point", bed);
         (barracks.locationType, barracks.transform.position) = (SpawnPoints.Barracks, new(0, 0, -5));
         Add<EyeBlink>("Eye Blink").closedEyes.gameObject.SetActive(false);

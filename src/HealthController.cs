@@ -11,8 +11,7 @@ public class HealthController : MonoBehaviour
     {
         if (PhotonNetwork.InRoom)
         {
-            int viewID = (int)GetComponent<PhotonView>().InstantiationData[0];
-            playerManager = PhotonView.Find(viewID).GetComponent<PlayerManager>();
+            playerManager = PhotonView.Find((int)GetComponent<PhotonView>().InstantiationData[0]).GetComponent<PlayerManager>();
         }
     }
 

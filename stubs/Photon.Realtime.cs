@@ -1,12 +1,11 @@
 // Stand-in for Photon Realtime, under Photon PUN.
-using System;
 using System.Collections;
 
 namespace Photon.Realtime;
 
 public class Player
 {
-    public string NickName = "", UserId = Guid.NewGuid().ToString();
+    public string NickName = "", UserId;
 }
 
 public class RoomInfo

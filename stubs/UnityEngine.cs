@@ -91,7 +91,7 @@ public class GameObject : Object
     internal static readonly List<GameObject> all = [];
     internal readonly List<MonoBehaviour> components = [];
     public string name;
-    public Transform transform { get; } = new Transform();
+    public Transform transform { get; } = new();
     public bool activeSelf { get; internal set; } = true;
     internal bool activeInHierarchy => activeSelf && !destroyed && (transform.parent?.gameObject.activeInHierarchy ?? true);
 
@@ -238,7 +238,7 @@ public static class Mathf
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message) => Console.WriteLine(message);
+    public static void LogWarning(object message) => Log(message);
 }
 
 public static class PlayerPrefs

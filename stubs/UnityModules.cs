@@ -53,7 +53,7 @@ namespace UnityEngine.UI
     public class Slider : MonoBehaviour
     {
         public UnityEvent<float> onValueChanged = new();
-        public float value { get; set { if (field != value) onValueChanged.Invoke(field = value); } }
+        public float value { get; set => onValueChanged.Invoke(field = value); }
     }
 }
 

@@ -59,8 +59,7 @@ public class GameTests
     [Fact]
     public void JoinScreenListsOnlyHostedRooms()
     {
-        RoomInfo gone = Room("Gone", 1);
-        gone.RemovedFromList = true;
+        var gone = new RoomInfo { Name = "Gone", PlayerCount = 1, RemovedFromList = true };
         var screen = JoinScreen(Room("Open", 1, "Ann"), Room("Locked", 2, null, "pw"), Room("Empty", 0), gone);
         Equal(new[] { "Open Ann ---", "Locked --- X" }, Rows().Select(r => $"{r.roomName.text} {r.hostName.text} {r.hasPassword.text}"));
         GameManager.roomList.Clear();
@@ -83,26 +82,33 @@ public class GameTests
         Equal("Locked", PhotonNetwork.CurrentRoom.Name);
     }
 
-    [Fact]
-    public void OnlineSpawnAtTheHelicopterGoesThroughPhoton()
+    // Offline as a bot, online as the local player.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SpawnsAtTheHelicopterWithTheDefaultItems(bool online)
     {
-        PhotonNetwork.JoinRoom("Room");
         PhotonNetwork.LocalPlayer.NickName = "Alex";
-        Load(out _, out _).gameObject.SetActive(false);
-        var manager = PhotonNetwork.Instantiate("PlayerManager", default, default).GetComponent<PlayerManager>();
+        if (online)
+            PhotonNetwork.JoinRoom("Room");
+        PlayerManager manager = Load(out _);
+        manager.isBot = !online;
+        manager.gameObject.SetActive(!online);
+        manager = online ? PhotonNetwork.Instantiate("PlayerManager", default, default).GetComponent<PlayerManager>() : manager;
         Engine.Step(1);
         Engine.Step(1);
         var player = FindFirstObjectByType<HealthController>();
-        Equal((manager, 0f, "Rifle", "Alex"), (player.playerManager, player.transform.position.Z, player.GetComponent<ItemController>().items.Single().name, manager.nickName));
+        Equal((manager, 0f, "Rifle", online ? "Alex" : "Iam Robot"), (player.playerManager, player.transform.position.Z, player.GetComponent<ItemController>().items.Single().name, manager.nickName));
     }
 
     [Fact]
     public void DeathInBaseRespawnsInTheBedAndGetsUp()
     {
         GameManager.isReturningFromMission = true;
-        Load(out GameObject takenBed, out GameEvent showReceipt);
+        Load(out GameEvent showReceipt);
         Engine.Step(1);
         List<string> receipts = Listen(showReceipt);
+        GameObject takenBed = FindFirstObjectByType<BedController>().takenBed;
         FindFirstObjectByType<HealthController>().TakeDamage(100);
         var player = FindFirstObjectByType<FirstPersonController>();
         Equal((false, true), (player.enabled, takenBed.activeSelf));
@@ -115,7 +121,7 @@ public class GameTests
     [Fact]
     public void OnAMissionTheHelicopterTakesOffWhenAllAreDead()
     {
-        Instantiate(Load(out _, out _, 3).gameObject, null);
+        Instantiate(Load(out _, 3).gameObject, null);
         Add<HelicopterController>();
         Engine.Step(1);
         var players = FindObjectsByType<HealthController>(FindObjectsSortMode.None);
@@ -128,7 +134,7 @@ public class GameTests
     [Fact]
     public void AddKillCountsForThatPlayer()
     {
-        PlayerManager manager = Load(out _, out _);
+        PlayerManager manager = Load(out _);
         Engine.Step(1);
         List<string> raised = Listen(manager.playerJoined);
         manager.AddKill();
