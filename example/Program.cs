@@ -1,13 +1,12 @@
 // The start: runs the Base scene and prints who spawned where with which items.
 using System.Linq;
-using System.Reflection;
 using Photon.Pun;
 using StarterAssets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 PhotonNetwork.LocalPlayer.NickName = "Alex";
-PlayerManager manager = BaseScene.Load(out _);
+var manager = BaseScene.Load(out _);
 for (int frame = 0; frame < 120; frame++)
 {
     Engine.Step(1 / 60f);
@@ -32,8 +31,10 @@ public static class BaseScene
         Add<EyeBlink>("Eye Blink").closedEyes.gameObject.SetActive(false);
         Add<ScreenFlash>("Damage Flash").image.gameObject.SetActive(false);
 
-        GameObject player = Add<HealthController>("Player").gameObject;
+        var player = Add<StaminaController>("Player").gameObject;
         player.SetActive(false);
+        player.AddComponent<HealthController>();
+        player.AddComponent<StarterAssetsInputs>();
         player.AddComponent<PhotonView>();
         player.AddComponent<PlayerController>();
         player.AddComponent<ItemController>();
@@ -54,7 +55,7 @@ public static class BaseScene
     {
         var added = new GameObject(name).AddComponent<T>();
         added.transform.parent = parent?.transform;
-        foreach (FieldInfo field in typeof(T).GetFields(Engine.Members).Where(f => f.FieldType.Namespace is "UnityEngine.UI" or "TMPro"))
+        foreach (var field in typeof(T).GetFields(Engine.Members).Where(f => f.FieldType.Namespace is "UnityEngine.UI" or "TMPro"))
             field.SetValue(added, typeof(BaseScene).GetMethod("Add").MakeGenericMethod(field.FieldType).Invoke(null, [field.Name, added]));
         return added;
     }

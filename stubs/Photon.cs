@@ -25,7 +25,8 @@ public class PhotonView : MonoBehaviour
     public void RPC(string methodName, RpcTarget target, params object[] parameters)
     {
         foreach (MonoBehaviour b in gameObject.components.ToList())
-            b.GetType().GetMethod(methodName, Engine.Members)?.Invoke(b, parameters);
+            if (b.GetType().GetMethod(methodName, Engine.Members) is { } rpc && rpc.IsDefined(typeof(PunRPCAttribute), false))
+                rpc.Invoke(b, parameters);
     }
 
     public static PhotonView Find(int viewID) => FindObjectsByType<PhotonView>(FindObjectsSortMode.None).FirstOrDefault(v => v.ViewID == viewID);
@@ -42,8 +43,8 @@ public static class PhotonNetwork
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group = 0, object[] data = null)
     {
-        GameObject copy = UnityEngine.Object.Instantiate(GameObject.all.First(o => o.name == prefabName), position, rotation);
-        PhotonView view = copy.GetComponent<PhotonView>();
+        var copy = UnityEngine.Object.Instantiate(GameObject.all.First(o => o.name == prefabName), position, rotation);
+        var view = copy.GetComponent<PhotonView>();
         (view.ViewID, view.IsMine, view.Owner, view.InstantiationData) = (++lastViewID, true, LocalPlayer, data);
         return copy;
     }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's core: the scene, its frame loop (Engine.Step), maths and PlayerPrefs.
+// Stand-in for Unity's core: the scene, its frame loop (Engine.Step) and PlayerPrefs.
 global using Quaternion = System.Numerics.Quaternion;
 global using Vector3 = System.Numerics.Vector3;
 using System;
@@ -33,7 +33,7 @@ public class Object
 
     public static void Destroy(GameObject obj)
     {
-        List<GameObject> tree = obj.Tree().ToList();
+        var tree = obj.Tree().ToList();
         tree.ForEach(o => o.destroyed = true);
         tree.ForEach(o => o.Sync());
         GameObject.all.RemoveAll(tree.Contains);
@@ -41,7 +41,7 @@ public class Object
 
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
-        GameObject copy = Instantiate(original, null);
+        var copy = Instantiate(original, null);
         (copy.transform.position, copy.transform.rotation) = (position, rotation);
         return copy;
     }
@@ -50,7 +50,7 @@ public class Object
     public static GameObject Instantiate(GameObject original, Transform parent)
     {
         var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-        GameObject copy = Copy(original, map);
+        var copy = Copy(original, map);
         (copy.name, copy.activeSelf, copy.transform.parent) = (original.name + "(Clone)", true, parent);
         foreach (MonoBehaviour b in map.Values.OfType<MonoBehaviour>())
             foreach (FieldInfo field in b.GetType().GetFields(Engine.Members))
@@ -193,7 +193,7 @@ public static class Engine
     public static void Step(float deltaTime)
     {
         (Time.deltaTime, time) = (deltaTime, time + deltaTime);
-        List<MonoBehaviour> behaviours = GameObject.all.SelectMany(o => o.components).ToList();
+        var behaviours = GameObject.all.SelectMany(o => o.components).ToList();
         behaviours.ForEach(b => b.Once(ref b.awoken, "Awake").Sync());
         behaviours.ForEach(b => b.Once(ref b.started, "Start"));
         behaviours.Where(b => b.ShouldRun).ToList().ForEach(b => b.Send("Update"));

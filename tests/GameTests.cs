@@ -82,7 +82,6 @@ public class GameTests
         Equal("Locked", PhotonNetwork.CurrentRoom.Name);
     }
 
-    // Offline as a bot, online as the local player.
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
@@ -91,7 +90,7 @@ public class GameTests
         PhotonNetwork.LocalPlayer.NickName = "Alex";
         if (online)
             PhotonNetwork.JoinRoom("Room");
-        PlayerManager manager = Load(out _);
+        var manager = Load(out _);
         manager.isBot = !online;
         manager.gameObject.SetActive(!online);
         manager = online ? PhotonNetwork.Instantiate("PlayerManager", default, default).GetComponent<PlayerManager>() : manager;
@@ -107,8 +106,8 @@ public class GameTests
         GameManager.isReturningFromMission = true;
         Load(out GameEvent showReceipt);
         Engine.Step(1);
-        List<string> receipts = Listen(showReceipt);
-        GameObject takenBed = FindFirstObjectByType<BedController>().takenBed;
+        var receipts = Listen(showReceipt);
+        var takenBed = FindFirstObjectByType<BedController>().takenBed;
         FindFirstObjectByType<HealthController>().TakeDamage(100);
         var player = FindFirstObjectByType<FirstPersonController>();
         Equal((false, true), (player.enabled, takenBed.activeSelf));
@@ -134,9 +133,9 @@ public class GameTests
     [Fact]
     public void AddKillCountsForThatPlayer()
     {
-        PlayerManager manager = Load(out _);
+        var manager = Load(out _);
         Engine.Step(1);
-        List<string> raised = Listen(manager.playerJoined);
+        var raised = Listen(manager.playerJoined);
         manager.AddKill();
         Equal((1, 1), (manager.kills, raised.Count));
     }
