@@ -1,4 +1,4 @@
-// The start: runs the Base scene and prints who spawned where with which items.
+// The start: runs the Base scene and prints who spawned where, with what.
 using System.Linq;
 using Photon.Pun;
 using StarterAssets;
@@ -12,10 +12,9 @@ for (int frame = 0; frame < 120; frame++)
     Engine.Step(1 / 60f);
 }
 
-foreach (ItemController player in Object.FindObjectsByType<ItemController>(FindObjectsSortMode.None))
-{
-    System.Console.WriteLine($"{manager.nickName} spawned at {player.transform.position} with {string.Join(", ", player.items.Select(i => i.name))}");
-}
+var player = Object.FindFirstObjectByType<ItemController>();
+var at = Object.FindObjectsByType<SpawnPoint>(FindObjectsSortMode.None).First(s => s.transform.position == player.transform.position);
+System.Console.WriteLine($"{manager.nickName} spawned at {at.name} with {string.Join(", ", player.items.Select(i => i.name))}");
 
 // The Base scene (build index 6) as its scene file builds it; the tests load it too.
 public static class BaseScene

@@ -216,7 +216,7 @@ public static class QuaternionExtensions
 {
     extension(Quaternion)
     {
-        // Degrees, turned about z, then x, then y.
+        // Degrees; about z, then x, then y.
         public static Quaternion Euler(float x, float y, float z) =>
             Quaternion.CreateFromYawPitchRoll(y * MathF.PI / 180, x * MathF.PI / 180, z * MathF.PI / 180);
     }

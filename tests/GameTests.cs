@@ -59,8 +59,7 @@ public class GameTests
     [Fact]
     public void JoinScreenListsOnlyHostedRooms()
     {
-        var gone = new RoomInfo { Name = "Gone", PlayerCount = 1, RemovedFromList = true };
-        var screen = JoinScreen(Room("Open", 1, "Ann"), Room("Locked", 2, null, "pw"), Room("Empty", 0), gone);
+        var screen = JoinScreen(Room("Open", 1, "Ann"), Room("Locked", 2, null, "pw"), Room("Empty", 0), new RoomInfo { Name = "Gone", PlayerCount = 1, RemovedFromList = true });
         Equal(new[] { "Open Ann ---", "Locked --- X" }, Rows().Select(r => $"{r.roomName.text} {r.hostName.text} {r.hasPassword.text}"));
         GameManager.roomList.Clear();
         screen.refreshButton.onClick.Invoke();
@@ -184,7 +183,7 @@ public class GameTests
         var views = new[] { Add<PhotonView>(), Add<PhotonView>() };
         (views[0].Owner, views[1].Owner, views[1].IsMine) = (new Player { NickName = "Bea" }, PhotonNetwork.LocalPlayer, true);
         foreach (PhotonView view in views)
-            Set(Add<UserName>("Name Tag", view), "pv", view);
+            Set(Add<UserName>(parent: view), "pv", view);
         Engine.Step(1);
         Equal(("Bea", 1), (FindFirstObjectByType<TMP_Text>().text, FindObjectsByType<UserName>(FindObjectsSortMode.None).Length));
     }
