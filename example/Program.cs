@@ -1,4 +1,4 @@
-// The start: runs the Base scene and prints who spawned where, with what.
+// The start: runs the Base scene; prints who spawned where, with what.
 using System.Linq;
 using Photon.Pun;
 using StarterAssets;
@@ -16,7 +16,7 @@ var player = Object.FindFirstObjectByType<ItemController>();
 var at = Object.FindObjectsByType<SpawnPoint>(FindObjectsSortMode.None).First(s => s.transform.position == player.transform.position);
 System.Console.WriteLine($"{manager.nickName} spawned at {at.name} with {string.Join(", ", player.items.Select(i => i.name))}");
 
-// The Base scene (build index 6) as its scene file builds it; the tests load it too.
+// The Base scene (build index 6), as its scene file builds it.
 public static class BaseScene
 {
     public static PlayerManager Load(out GameEvent showReceipt, int buildIndex = 6)

@@ -93,10 +93,10 @@ public class GameTests
         manager.isBot = !online;
         manager.gameObject.SetActive(!online);
         manager = online ? PhotonNetwork.Instantiate("PlayerManager", default, default).GetComponent<PlayerManager>() : manager;
-        Engine.Step(1);
+        var joined = Listen(manager.playerJoined);
         Engine.Step(1);
         var player = FindFirstObjectByType<HealthController>();
-        Equal((manager, 0f, "Rifle", online ? "Alex" : "Iam Robot"), (player.playerManager, player.transform.position.Z, player.GetComponent<ItemController>().items.Single().name, manager.nickName));
+        Equal((manager, 0f, "Rifle", online ? "Alex" : "Iam Robot", 1), (player.playerManager, player.transform.position.Z, player.GetComponent<ItemController>().items.Single().name, manager.nickName, joined.Count));
     }
 
     [Fact]
@@ -217,7 +217,7 @@ public class GameTests
 
     private static JoinGameController JoinScreen(params RoomInfo[] rooms)
     {
-        Add<GameManager>().OnRoomListUpdate(rooms.ToList());
+        Add<GameManager>().OnRoomListUpdate([.. rooms]);
         var screen = Add<JoinGameController>();
         (screen.contentContainer, screen.joinGameRowPrefab, screen.passwordModal) = (new GameObject("Content"), Add<JoinGameRowController>().gameObject, Add<PasswordDialogController>().gameObject);
         screen.joinGameRowPrefab.SetActive(false);
