@@ -59,6 +59,5 @@ public static class BaseScene
         return added;
     }
 
-    // Sets a serialized field, as the scene loader does.
     public static void Set(object target, string field, object value) => target.GetType().GetField(field, Engine.Members).SetValue(target, value);
 }

@@ -39,7 +39,7 @@ public static class PhotonNetwork
     public static RoomInfo CurrentRoom;
     public static bool InRoom => CurrentRoom != null;
 
-    public static bool JoinRoom(string roomName) => (CurrentRoom = new RoomInfo { Name = roomName }) != null;
+    public static void JoinRoom(string roomName) => CurrentRoom = new RoomInfo { Name = roomName };
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group = 0, object[] data = null)
     {

@@ -149,7 +149,7 @@ public class Behaviour : Component
 {
     internal bool awoken, started, live;
 
-    public bool enabled { get; set; } = true;
+    public bool enabled = true;
     internal bool ShouldRun => enabled && gameObject.activeInHierarchy;
 
     internal void Sync()
@@ -183,7 +183,6 @@ public class WaitForSeconds(float seconds)
     internal readonly float seconds = seconds;
 }
 
-// The host's player loop: one Step is one frame.
 public static class Engine
 {
     public const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -230,7 +229,7 @@ public static class Time
 public static class Mathf
 {
     public static float MoveTowards(float current, float target, float maxDelta) =>
-        Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+        current + Math.Clamp(target - current, -maxDelta, maxDelta);
 
     public static float Log10(float f) => MathF.Log10(f);
 }

@@ -52,8 +52,7 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public UnityEvent<float> onValueChanged = new();
-        public float value { get; set => onValueChanged.Invoke(field = value); }
+        public float value;
     }
 }
 
@@ -63,7 +62,7 @@ namespace UnityEngine.Audio
     {
         private readonly Dictionary<string, float> parameters = [];
 
-        public bool SetFloat(string name, float value) => (parameters[name] = value) == value;
+        public void SetFloat(string name, float value) => parameters[name] = value;
         public bool GetFloat(string name, out float value) => parameters.TryGetValue(name, out value);
     }
 }
