@@ -88,15 +88,20 @@ public class PlayerManager : MonoBehaviour
             playerController.SetControlsLocked(true);
 
             EyeBlink eyeBlink = FindFirstObjectByType<EyeBlink>();
+            System.Action<bool> getUp = result =>
+            {
+                bedController.Toggle(false);
+                playerController.SetControlsLocked(false);
+                GameManager.isDead = false;
+                StartCoroutine(Stand(controller));
+            };
             if (eyeBlink != null)
             {
-                eyeBlink.OpenEyes(result =>
-                {
-                    bedController.Toggle(false);
-                    playerController.SetControlsLocked(false);
-                    GameManager.isDead = false;
-                    StartCoroutine(Stand(controller));
-                });
+                eyeBlink.OpenEyes(getUp);
+            }
+            else
+            {
+                getUp(true);
             }
         }
         else
@@ -216,7 +221,7 @@ public class PlayerManager : MonoBehaviour
     {
         if(PhotonNetwork.InRoom)
         {
-            pv.RPC("RPC_AddKill", RpcTarget.All, id);
+            pv.RPC("RPC_AddKill", RpcTarget.All, pv.ViewID.ToString());
         }
         else
         {

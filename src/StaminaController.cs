@@ -31,7 +31,7 @@ public class StaminaController : MonoBehaviour
             Regen();
         }
 
-        currentStamina = currentStamina < 0 ? 0 : (currentStamina > 100 ? 100 : currentStamina);
+        currentStamina = currentStamina < 0 ? 0 : (currentStamina > maxStamina ? maxStamina : currentStamina);
 
         staminaSlider.value = currentStamina;
     }
@@ -52,7 +52,7 @@ public class StaminaController : MonoBehaviour
 
     void Regen()
     {
-        if (currentStamina >= 100)
+        if (currentStamina >= maxStamina)
             return;
         currentStamina = Mathf.MoveTowards(currentStamina, maxStamina, Time.deltaTime * regenRate);
     }

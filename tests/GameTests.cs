@@ -114,6 +114,9 @@ public class GameTests
         Equal((true, false, false, 0), (player.enabled, takenBed.activeSelf, GameManager.isDead, receipts.Count));
         Engine.Step(1.1f);
         Single(receipts);
+        Destroy(FindFirstObjectByType<EyeBlink>().gameObject);
+        FindFirstObjectByType<HealthController>().TakeDamage(100);
+        Equal((false, false), (takenBed.activeSelf, GameManager.isDead));
     }
 
     [Fact]
@@ -197,8 +200,6 @@ public class GameTests
         gameEvent.Invoke();
         Equal((0, 1), (first.Count, second.Count));
     }
-
-    // ----- Scene Building ---------
 
     private static List<string> Listen(GameEvent gameEvent)
     {
