@@ -139,8 +139,7 @@ public class PlayerManager : MonoBehaviour
         SpawnPoint[] spawnPoints = FindObjectsByType<SpawnPoint>(FindObjectsSortMode.None);
         foreach (SpawnPoint spawnPoint in spawnPoints)
         {
-            SpawnPoint location = spawnPoint.GetComponent<SpawnPoint>();
-            if (location.locationType == locationType)
+            if (spawnPoint.locationType == locationType)
             {
                 return spawnPoint;
             }
