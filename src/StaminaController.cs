@@ -10,19 +10,19 @@ public class StaminaController : MonoBehaviour
     public float regenRate = 20;
     public float consumptionRate = 25;
 
-    private StarterAssetsInputs startAssetsInputs;
+    private StarterAssetsInputs starterAssetsInputs;
     private FirstPersonController firstPersonController;
 
     void Start()
     {
         currentStamina = maxStamina;
-        startAssetsInputs = GetComponent<StarterAssetsInputs>();
+        starterAssetsInputs = GetComponent<StarterAssetsInputs>();
         firstPersonController = GetComponent<FirstPersonController>();
     }
 
     void Update()
     {
-        if (startAssetsInputs.sprint)
+        if (starterAssetsInputs.sprint)
         {
             Sprint();
         }
